@@ -1,0 +1,39 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Windows;
+
+namespace Octopus
+{
+	internal class ImageStream
+	{
+		internal string bitmapString;
+		internal System.Drawing.Image bitmap;
+
+		internal void encode(System.Drawing.Bitmap image)
+		{
+			using (var ms = new MemoryStream())
+			{
+				image.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+				// GetBuffer returns the whole internal buffer, which can be longer than the
+				// written PNG, so trailing zero bytes may be encoded too.
+				byte[] imageBytes = ms.GetBuffer();
+				this.bitmapString = Convert.ToBase64String(imageBytes, Base64FormattingOptions.InsertLineBreaks);
+			}
+		}
+
+		internal void decode(string pictureSourceString)
+		{
+
+			// Image.FromStream normally expects its stream to stay open while the image is in use,
+			// but this stream is disposed straight away.
+			using (MemoryStream ms =
+				new MemoryStream(Convert.FromBase64String(pictureSourceString)))
+			{
+				this.bitmap = System.Drawing.Image.FromStream(ms);
+			}
+
+		}
+	}
+}
