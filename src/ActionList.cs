@@ -143,8 +143,7 @@ namespace Octopus
                     item.desc = desc;
                     item.menuText = menuText;
                     item.metaData = metaData;
-                    // buttonText gets the description, not the ButtonText read above.
-                    item.buttonText = desc;
+                    item.buttonText = buttonText;
                     item.table = ATCID;
                     item.category = category;
                     item.isMacro = false;
@@ -166,8 +165,7 @@ namespace Octopus
                     name = entry.Name;
                     category = entry.Category;
                     desc = actionByIndex.DescriptionText;
-                    // Macro scripts with empty button text fall back to the macro name, though the
-                    // item stores desc as its buttonText either way.
+                    // Macro scripts with empty button text fall back to the macro name.
                     if (entry.ButtonText != "")
                     {
                         buttonText = entry.ButtonText;
@@ -182,7 +180,7 @@ namespace Octopus
                     ActionItem item = new ActionItem();
                     item.actionName = name;
                     item.category = category;
-                    item.buttonText = desc;
+                    item.buttonText = buttonText;
                     item.desc = desc;
                     item.isMacro = true;
 

@@ -10,6 +10,21 @@ using static Octopus.HSLColor;
 namespace Octopus
 {
     /// <summary>
+    /// The manager's eight button rows; all eight exist from construction, so rows can be read
+    /// and set by index at once.
+    /// </summary>
+    public class ButtonDataList : ObservableCollection<LocalButtonData>
+    {
+        public ButtonDataList()
+        {
+            for (int i = 0; i < 8; i++)
+            {
+                Add(new LocalButtonData());
+            }
+        }
+    }
+
+    /// <summary>
     /// Chooses a mouse icon from up to four ActionData entries. Slots 0 and 1 count as left and
     /// slots 2 and 3 as right, matching the mapping table.
     /// </summary>

@@ -26,12 +26,13 @@ namespace Octopus
 		internal void decode(string pictureSourceString)
 		{
 
-			// Image.FromStream normally expects its stream to stay open while the image is in use,
-			// but this stream is disposed straight away.
+			// Image.FromStream keeps reading from its stream, so the bitmap is copied before the
+			// stream is disposed.
 			using (MemoryStream ms =
 				new MemoryStream(Convert.FromBase64String(pictureSourceString)))
+			using (System.Drawing.Image streamed = System.Drawing.Image.FromStream(ms))
 			{
-				this.bitmap = System.Drawing.Image.FromStream(ms);
+				this.bitmap = new Bitmap(streamed);
 			}
 
 		}
