@@ -41,5 +41,36 @@ namespace Octopus
             }
             return buttonState;
         }
+
+        /// <summary>
+        /// The action slot a press state runs: 0 left click, 1 left spinner, 2 right click,
+        /// 3 right spinner; -1 for NONE.
+        /// </summary>
+        public static int GetActionSlot(ButtonState state)
+        {
+            switch (state)
+            {
+                case ButtonState.LC_SINGLE: return 0;
+                case ButtonState.LC_SPINNER: return 1;
+                case ButtonState.RC_SINGLE: return 2;
+                case ButtonState.RC_SPINNER: return 3;
+                default: return -1;
+            }
+        }
+
+        /// <summary>
+        /// The button whose 45 degree sector around the origin holds a point dx right and dy down
+        /// of it, in the order GlobalButtonData.RecalcPosition places them: 0 right, 2 below,
+        /// 4 left, 6 above. -1 within deadZone of the origin.
+        /// </summary>
+        public static int GetHotZone(double dx, double dy, double deadZone)
+        {
+            if (dx * dx + dy * dy <= deadZone * deadZone)
+            {
+                return -1;
+            }
+            int sector = (int)System.Math.Round(Common.radToDeg(System.Math.Atan2(dy, dx)) / 45);
+            return (sector + 8) % 8;
+        }
     }
 }

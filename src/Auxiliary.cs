@@ -1,4 +1,7 @@
 using Autodesk.Max;
+using System.Linq;
+using System.Reflection;
+using System.Xml.Linq;
 
 namespace Octopus
 {
@@ -267,6 +270,33 @@ namespace Octopus
             this.ButtonYPosMod = target.ButtonYPosMod;
             this.IconSize = target.IconSize;
             this.CRMod = target.CRMod;
+        }
+
+        /// <summary>
+        /// Writes a .layout file: a DisplayTemplate root with one attribute per value.
+        /// </summary>
+        public void Save(string path)
+        {
+            XElement root = new XElement("DisplayTemplate");
+            foreach (PropertyInfo property in typeof(LayoutCopyObject).GetProperties().Where(p => p.PropertyType == typeof(double)))
+            {
+                root.Add(new XAttribute(property.Name, ((double)property.GetValue(this)).ToString(Common.CI)));
+            }
+            new XDocument(root).Save(path);
+        }
+
+        /// <summary>
+        /// Reads a .layout file back; a value it lacks reads as 0.
+        /// </summary>
+        public static LayoutCopyObject Load(string path)
+        {
+            XElement root = XDocument.Load(path).Root;
+            LayoutCopyObject layout = new LayoutCopyObject();
+            foreach (PropertyInfo property in typeof(LayoutCopyObject).GetProperties().Where(p => p.PropertyType == typeof(double)))
+            {
+                property.SetValue(layout, Xml.GetDValue(root, property.Name));
+            }
+            return layout;
         }
     }
 

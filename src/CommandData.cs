@@ -195,6 +195,57 @@ namespace Octopus
         }
 
         /// <summary>
+        /// Sets DistH and DistV from a drag of x pixels to the right and y pixels up from the
+        /// press point. Echo's spinner drag and the pie menu's spinner both measure through here.
+        /// </summary>
+        public void Track(float x, float y, float adaptiveness)
+        {
+            // The viewport's screen scale factor is divided by 100 by the caller. A factor of 250
+            // scales the pixel distance by 2.5 on each adaptive axis.
+            if (isXAdaptive)
+                x *= adaptiveness;
+            if (isYAdaptive)
+                y *= adaptiveness;
+
+            x *= (float)XIntensity;
+            y *= (float)YIntensity;
+
+            // The cast to int truncates toward zero, so the value snaps to whole steps on both
+            // sides of the anchor. With stepping 5, 37 becomes 35 and -37 becomes -35. A
+            // stepping of 0 gives NaN or infinity here, and the clamp below does not catch
+            // NaN.
+            x = (int)(x / (float)XStepping) * (float)XStepping;
+            y = (int)(y / (float)YStepping) * (float)YStepping;
+
+            // The clamp runs after stepping, so XMin and XMax win even when they are not
+            // multiples of the step.
+            if (x < XMin) { x = (float)XMin; }
+            if (x > XMax) { x = (float)XMax; }
+
+            if (y < YMin) { y = (float)YMin; }
+            if (y > YMax) { y = (float)YMax; }
+
+            DistH = x;
+            DistV = y;
+        }
+
+        /// <summary>
+        /// Moves Wheel by the notches of a mouse wheel delta.
+        /// </summary>
+        public void TrackWheel(int delta)
+        {
+            // One wheel notch reports a Delta of 120. Delta 240 adds 2, and -120 subtracts 1.
+            // Deltas under 120 from fine-grained wheels truncate to 0 and do nothing.
+            var mod_wheel = (int)Wheel + delta / 120;
+
+            // Wheel is clamped to [WheelMin, WheelMax]. With both loaded as 0 by default, the
+            // wheel stays at 0.
+            if (mod_wheel < WheelMin) { mod_wheel = (int)WheelMin; };
+            if (mod_wheel > WheelMax) { mod_wheel = (int)WheelMax; };
+            Wheel = mod_wheel;
+        }
+
+        /// <summary>
         /// Applies the same skip-line filtering to all three blocks; each block is handled on its
         /// own, so one with no marked lines is still rewritten with normalised line ends.
         /// </summary>

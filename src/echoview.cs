@@ -129,37 +129,7 @@ namespace Octopus
 
                 // Screen Y grows downward, so Y is flipped to make upward drags positive. With the
                 // anchor at (500,300) and the cursor at (540,280), x = 40 and y = 20.
-                float x = (POS_DYN.X - POS_FIX.X);
-                float y = (POS_FIX.Y - POS_DYN.Y);
-                // The viewport's screen scale factor is divided by 100. A factor of 250 scales the
-                // pixel distance by 2.5 on each adaptive axis.
-                float adaptiveness = GetAdaptiveValue() / 100;
-
-                if (spinner_command.isXAdaptive)
-                    x *= adaptiveness;
-                if (spinner_command.isYAdaptive)
-                    y *= adaptiveness;
-
-                x *= (float)spinner_command.XIntensity;
-                y *= (float)spinner_command.YIntensity;
-
-                // The cast to int truncates toward zero, so the value snaps to whole steps on both
-                // sides of the anchor. With stepping 5, 37 becomes 35 and -37 becomes -35. A
-                // stepping of 0 gives NaN or infinity here, and the clamp below does not catch
-                // NaN.
-                x = (int)(x / (float)spinner_command.XStepping) * (float)spinner_command.XStepping;
-                y = (int)(y / (float)spinner_command.YStepping) * (float)spinner_command.YStepping;
-
-                // The clamp runs after stepping, so XMin and XMax win even when they are not
-                // multiples of the step.
-                if (x < spinner_command.XMin) { x = (float)spinner_command.XMin; }
-                if (x > spinner_command.XMax) { x = (float)spinner_command.XMax; }
-
-                if (y < spinner_command.YMin) { y = (float)spinner_command.YMin; }
-                if (y > spinner_command.YMax) { y = (float)spinner_command.YMax; }
-
-                spinner_command.DistH = x;
-                spinner_command.DistV = y;
+                spinner_command.Track(POS_DYN.X - POS_FIX.X, POS_FIX.Y - POS_DYN.Y, GetAdaptiveValue() / 100);
             }
 
             // Redraw is suspended while every selected action runs, then one full redraw shows the
@@ -184,15 +154,7 @@ namespace Octopus
             if (command.CommandData is SpinnerCommand)
             {
                 SpinnerCommand spinner_command = command.CommandData as SpinnerCommand;
-                // One wheel notch reports a Delta of 120. Delta 240 adds 2, and -120 subtracts 1.
-                // Deltas under 120 from fine-grained wheels truncate to 0 and do nothing.
-                var mod_wheel = (int)spinner_command.Wheel + e.Delta / 120;
-
-                // Wheel is clamped to [WheelMin, WheelMax]. With both loaded as 0 by default, the
-                // wheel stays at 0.
-                if (mod_wheel < spinner_command.WheelMin) { mod_wheel = (int)spinner_command.WheelMin; };
-                if (mod_wheel > spinner_command.WheelMax) { mod_wheel = (int)spinner_command.WheelMax; };
-                spinner_command.Wheel = mod_wheel;
+                spinner_command.TrackWheel(e.Delta);
             }
 
             ip14.DisableSceneRedraw();
@@ -230,7 +192,7 @@ namespace Octopus
             System.Windows.Rect maxscreen = AppSDK.GetMainWindowCurrentScreenPosition();
             return maxscreen.TopLeft;
         }
-        float GetAdaptiveValue()
+        internal static float GetAdaptiveValue()
         {
             IInterface13 ip = Global.COREInterface13;
             IViewExp vpt = ip.ActiveViewExp;
