@@ -293,7 +293,7 @@ namespace Octopus
         {
 
             // Only ActionItem drags are handled; any other drag payload is ignored.
-            if (Common.dragData.GetType() == typeof(ActionItem))
+            if (Common.dragData is ActionItem)
             {
                 LocalButtonData lbd = (e.OriginalSource as FrameworkElement).DataContext as LocalButtonData;
                 // The text is appended to the action data of the button's current index, taken

@@ -19,10 +19,9 @@ namespace Octopus
         /// </summary>
         DeleteType DT;
         /// <summary>
-        /// Starts true, so a window closed by its title bar also reads as confirmed; only Cancel
-        /// sets it to false.
+        /// Only Delete sets it true, so a window closed by its title bar reads as cancelled.
         /// </summary>
-        public bool Ok { get; set; } = true;
+        public bool Ok { get; set; } = false;
 
         string extension = "";
         public string Name = "";

@@ -24,7 +24,7 @@ namespace Octopus
         private bool _minimized;
 
         /// <summary>
-        /// Loads actions through a new ActionManager and shows its tables in the browser control.
+        /// Loads actions through a new ActionManager and lists all of them in the browser control.
         /// </summary>
         public MaxActionBrowserWindow(object parent)
         {
@@ -32,7 +32,7 @@ namespace Octopus
             ParentWindow = parent;
             this.Closed += MaxActionBrowserWindow_Closed;
             ActMan = new ActionManager();
-            ActionMan.TableContent = ActMan.tables;
+            ActionMan.TableContent = Common.fullActionList;
         }
 
         /// <summary>

@@ -1609,17 +1609,20 @@ namespace Octopus
         #endregion
 
         /// <summary>
-        /// The change flag is cleared first, so reloading the list does not prompt to save the
-        /// preset being deleted. The list is reloaded from disk and the selection reset to the
-        /// first preset.
+        /// Only a confirmed delete acts. The change flag is then cleared, so reloading the list
+        /// does not prompt to save the deleted preset. The list is reloaded from disk and the
+        /// selection reset to the first preset.
         /// </summary>
         private void DeleteOctopus()
         {
-            Common.DataChanged = false;
             var deleteWin = new DeleteDialog(OctopusTemplate.Text, DeleteType.OCTOPUS_PRESET);
-            OctopusPresets _presetS = new OctopusPresets(false); // no override
-            OctopusTemplate.DataContext = _presetS;
-            OctopusTemplate.SelectedIndex = 0; // reset selection
+            if (deleteWin.Ok)
+            {
+                Common.DataChanged = false;
+                OctopusPresets _presetS = new OctopusPresets(false); // no override
+                OctopusTemplate.DataContext = _presetS;
+                OctopusTemplate.SelectedIndex = 0; // reset selection
+            }
         }
 
         /// <summary>
@@ -2808,7 +2811,7 @@ namespace Octopus
         /// </summary>
         private void Action_Drop(object sender, DragEventArgs e)
         {
-            if(Common.dragData.GetType() == typeof(ActionItem))
+            if(Common.dragData is ActionItem)
             {
                 ActionItem _action = (ActionItem)Common.dragData;
                 ButtonDataContext _dataContext = (ButtonDataContext)((actionButton)e.Source).DataContext;
@@ -2841,8 +2844,8 @@ namespace Octopus
 
         /// <summary>
         /// Imports dropped .octopus, .layout and .png files into their folders. The overwrite
-        /// question is asked once for all files, based only on whether a file of the same name is
-        /// in the template folder.
+        /// question is asked once for all files, when any of them is already in its folder; a
+        /// file that exists is copied only after "Yes".
         /// </summary>
         private void File_Drop(object sender, DragEventArgs e)
         {
@@ -2856,7 +2859,7 @@ namespace Octopus
 
                 foreach (string file in files)
                 {
-                    exists = exists || File.Exists(Dir.getOctopusTemplateDir() + Path.GetFileName(file));
+                    exists = exists || File.Exists(GetDropTarget(file));
                 }
 
                 if (exists)
@@ -2873,35 +2876,35 @@ namespace Octopus
 
                     if (Path.GetExtension(file).ToLower() == ".octopus")
                     {
-                        if (resOverWrite == MessageBoxResult.Yes)
+                        if (File.Exists(GetDropTarget(file)) && resOverWrite != MessageBoxResult.Yes)
                         {
-                            File.Delete(Dir.getOctopusTemplateDir() + Path.GetFileName(file));
+                            continue;
                         }
 
-                        File.Copy(file, Dir.getOctopusTemplateDir() + Path.GetFileName(file));
+                        File.Copy(file, GetDropTarget(file), true);
                         octopus = true;
                     }
                     else if (Path.GetExtension(file).ToLower() == ".layout")
                     {
-                        if (resOverWrite == MessageBoxResult.Yes)
+                        if (File.Exists(GetDropTarget(file)) && resOverWrite != MessageBoxResult.Yes)
                         {
-                            File.Delete(Dir.getOctopusLayoutTemplateDir() + Path.GetFileName(file));
+                            continue;
                         }
 
-                        File.Copy(file, Dir.getOctopusLayoutTemplateDir() + Path.GetFileName(file));
+                        File.Copy(file, GetDropTarget(file), true);
                         layout = true;
                     }
                     else if (Path.GetExtension(file).ToLower() == ".png")
                     {
-                        if (resOverWrite == MessageBoxResult.Yes)
+                        if (File.Exists(GetDropTarget(file)) && resOverWrite != MessageBoxResult.Yes)
                         {
-                            File.Delete(Dir.getOctopusIconsDir() + Path.GetFileName(file));
+                            continue;
                         }
 
                         var filename = Path.GetFileName(file);
                         var fileDir = Dir.getOctopusIconsDir() + filename;
                         
-                        File.Copy(file, Path.Combine(fileDir));
+                        File.Copy(file, Path.Combine(fileDir), true);
                         var id = iconList.Count;
                         // Each dropped icon is appended with ID equal to its position in iconList.
                         iconList.Add(new Icon { ID = id, Image = fileDir, Name = filename });
@@ -2934,13 +2937,27 @@ namespace Octopus
         }
 
         /// <summary>
+        /// Where a dropped file of each kind goes, or null for a kind that is not imported.
+        /// </summary>
+        private static string GetDropTarget(string file)
+        {
+            switch (Path.GetExtension(file).ToLower())
+            {
+                case ".octopus": return Dir.getOctopusTemplateDir() + Path.GetFileName(file);
+                case ".layout": return Dir.getOctopusLayoutTemplateDir() + Path.GetFileName(file);
+                case ".png": return Dir.getOctopusIconsDir() + Path.GetFileName(file);
+            }
+            return null;
+        }
+
+        /// <summary>
         /// Swaps two buttons when one preview button is dropped on another. Their data contexts,
         /// pie switches and Ids are exchanged, and so are their positions in the grid list. Each
         /// swapped item still pairs a button with its own switch and row.
         /// </summary>
         private void ActionSwap_Drop(object sender, DragEventArgs e)
         {
-            if (Common.dragData.GetType() == typeof(actionButton))
+            if (Common.dragData is actionButton)
             {
                 actionButton source = (actionButton)Common.dragData;
                 actionButton target = (actionButton)e.Source;

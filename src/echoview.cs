@@ -566,8 +566,9 @@ namespace Octopus
 
             if (createDialog.Ok)
             {
-                // An empty name aborts without saving or changing anything.
-                if (createDialog.PresetName == "")
+                // An empty name, or none from a dialog closed by its title bar, aborts without
+                // saving or changing anything.
+                if (string.IsNullOrEmpty(createDialog.PresetName))
                 {
                     return;
                 }
