@@ -273,12 +273,17 @@ namespace Octopus
         }
 
         /// <summary>
+        /// The values a .layout file holds: every double above.
+        /// </summary>
+        private static readonly PropertyInfo[] LayoutValues = typeof(LayoutCopyObject).GetProperties().Where(p => p.PropertyType == typeof(double)).ToArray();
+
+        /// <summary>
         /// Writes a .layout file: a DisplayTemplate root with one attribute per value.
         /// </summary>
         public void Save(string path)
         {
             XElement root = new XElement("DisplayTemplate");
-            foreach (PropertyInfo property in typeof(LayoutCopyObject).GetProperties().Where(p => p.PropertyType == typeof(double)))
+            foreach (PropertyInfo property in LayoutValues)
             {
                 root.Add(new XAttribute(property.Name, ((double)property.GetValue(this)).ToString(Common.CI)));
             }
@@ -292,7 +297,7 @@ namespace Octopus
         {
             XElement root = XDocument.Load(path).Root;
             LayoutCopyObject layout = new LayoutCopyObject();
-            foreach (PropertyInfo property in typeof(LayoutCopyObject).GetProperties().Where(p => p.PropertyType == typeof(double)))
+            foreach (PropertyInfo property in LayoutValues)
             {
                 property.SetValue(layout, Xml.GetDValue(root, property.Name));
             }
