@@ -42,6 +42,9 @@ namespace Octopus
         public LicensingDialog()
         {
             InitializeComponent();
+            // Checked here rather than in the XAML, where its handler would run before ProxyServer
+            // exists.
+            UsePorxy.IsChecked = true;
             // DataContext is this dialog, so XAML bindings read isLicValid and other properties
             // from it.
             CurrentLicenses.ItemsSource = SolmeRixLicensing.GetCurrentLicenses();

@@ -57,6 +57,11 @@ namespace Octopus
                 {
                     Directory.CreateDirectory(Dir.getConfigDir());
                 }
+                // The Manager reads the presets and icons folders as it opens.
+                foreach (string dir in new[] { Dir.getOctopusTemplateDir(), Dir.getOctopusLayoutTemplateDir(), Dir.getOctopusIconsDir() })
+                {
+                    Directory.CreateDirectory(dir);
+                }
 
                 string ConfigPath = Dir.getConfigDir() + "\\config.xml";
                 //create the xml file if it doesn't exist and add init node
