@@ -110,6 +110,8 @@ namespace Octopus
             set
             {
                 _currentActionData_Index = value;
+                // The item follows the index, so callers set only the index; none outside the list.
+                currentActionData_Item = value >= 0 && value < actionDataList.Count ? actionDataList[value] : null;
                 NotifyPropertyChanged("currentActionData_Index");
             }
         }

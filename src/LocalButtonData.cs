@@ -210,6 +210,7 @@ namespace Octopus
             set
             {
                 _SelectedLeftIcon_Index = value;
+                SelectedLeftIcon_Item = IconAt(LeftIcon, value);
                 NotifyPropertyChanged("SelectedLeftIcon_Index");
             }
         }
@@ -219,6 +220,7 @@ namespace Octopus
             set
             {
                 _SelectedRightIcon_Index = value;
+                SelectedRightIcon_Item = IconAt(RightIcon, value);
                 NotifyPropertyChanged("SelectedRightIcon_Index");
             }
         }
@@ -239,6 +241,14 @@ namespace Octopus
                 _SelectedRightIcon_Item = value;
                 NotifyPropertyChanged("SelectedRightIcon_Item");
             }
+        }
+        /// <summary>
+        /// The selected icon follows its index over the button's own icon list; an index outside
+        /// it selects "None".
+        /// </summary>
+        private static Icon IconAt(ObservableCollection<Icon> icons, int index)
+        {
+            return icons != null && index >= 0 && index < icons.Count ? icons[index] : new Icon();
         }
         public bool IsChecked
         {

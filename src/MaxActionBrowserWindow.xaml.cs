@@ -37,12 +37,13 @@ namespace Octopus
 
         /// <summary>
         /// Clears the owner's MAB reference so it knows the window is gone, and empties the shared
-        /// action list.
+        /// action list and drops its search filter, so the next browser lists every action.
         /// </summary>
         private void MaxActionBrowserWindow_Closed(object sender, EventArgs e)
         {
             (ParentWindow as OctopusManagerWindow).MAB = null;
             Common.fullActionList.Clear();
+            System.Windows.Data.CollectionViewSource.GetDefaultView(Common.fullActionList).Filter = null;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

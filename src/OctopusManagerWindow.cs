@@ -1107,16 +1107,27 @@ namespace Octopus
 
             Octopus.OctopusManagerWindow.LoadPreset(presetName, gbd, bcd, bdcList);
 
-            // Selects each button's left and right icon by name, ignoring case. A name with no
-            // match in iconList falls back to index 0.
+            SelectIcons(bdcList, iconList);
+            GetFlashDefaults();
+            Common.DataChanged = false;
+        }
+
+        /// <summary>
+        /// Gives each button iconList as its icon lists and selects its left and right icon by
+        /// name, ignoring case. A name with no match in iconList, or none, falls back to index 0.
+        /// </summary>
+        public static void SelectIcons(List<ButtonDataContext> bdcList, ObservableCollection<Icon> iconList)
+        {
             for (int i = 0; i < 8; i++)
             {
+                bdcList[i].localButtonData.LeftIcon = iconList;
+                bdcList[i].localButtonData.RightIcon = iconList;
                 var l = iconList.Count();
                 var colorRiLeft = bdcList[i].localButtonData.LeftIconName;
                 var findMatchingColorRByNameL = 0;
                 for (var j = 0; j < l; j++)
                 {
-                    if (iconList[j].Name.ToLower() == colorRiLeft.ToLower())
+                    if (string.Equals(iconList[j].Name, colorRiLeft, StringComparison.OrdinalIgnoreCase))
                     {
                         findMatchingColorRByNameL = j;
                         break;
@@ -1128,7 +1139,7 @@ namespace Octopus
                 var findMatchingColorRByNameR = 0;
                 for (var j = 0; j < l; j++)
                 {
-                    if (iconList[j].Name.ToLower() == colorRiRight.ToLower())
+                    if (string.Equals(iconList[j].Name, colorRiRight, StringComparison.OrdinalIgnoreCase))
                     {
                         findMatchingColorRByNameR = j;
                         break;
@@ -1136,8 +1147,6 @@ namespace Octopus
                 }
                 bdcList[i].localButtonData.SelectedRightIcon_Index = findMatchingColorRByNameR;
             }
-            GetFlashDefaults();
-            Common.DataChanged = false;
         }
 
         /// <summary>
@@ -1302,14 +1311,6 @@ namespace Octopus
                         gbd.OctopusFriendActive = isActive;
                         gbd.OctopusFriendTop = topFriend;
                         gbd.OctopusFriendBottom = bottomFriend;
-
-                        OctopusPresets octoPresets = new OctopusPresets(false);
-
-                        // IndexOf returns -1 for a name that is not in the preset list, so a
-                        // missing friend maps to index 0. Found presets shift up by one, which
-                        // leaves 0 free as the empty entry.
-                        gbd.CurrentTopOctopusFriend_Index = octoPresets.octoPresets.IndexOf(topFriend) + 1;
-                        gbd.CurrentBottomOctopusFriend_Index = octoPresets.octoPresets.IndexOf(bottomFriend) + 1;
                     }
                     if (flashXML != null)
                     {

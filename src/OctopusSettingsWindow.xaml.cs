@@ -16,7 +16,7 @@ namespace Octopus
         private readonly OctopusManagerWindow owner;
 
         /// <summary>
-        /// An empty entry, then the presets: a friend index is the preset index + 1.
+        /// An empty entry, then the presets; the friend boxes select by name.
         /// </summary>
         public List<string> FriendPresets { get; } = new List<string> { "" };
 
@@ -82,11 +82,16 @@ namespace Octopus
         }
 
         /// <summary>
-        /// The chosen name is what SaveOctopus writes and the pie menu shifts to.
+        /// The chosen name is what SaveOctopus writes and the pie menu shifts to. A friend that is
+        /// not in the list selects nothing and is kept.
         /// </summary>
         private void Friend_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            string friend = (string)((ComboBox)sender).SelectedItem ?? "";
+            string friend = (string)((ComboBox)sender).SelectedItem;
+            if (friend == null)
+            {
+                return;
+            }
             if (sender == TopFriend)
             {
                 owner.gbd.OctopusFriendTop = friend;

@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 
 namespace Octopus
 {
@@ -30,6 +31,18 @@ namespace Octopus
         public Spinner()
         {
             this.InitializeComponent();
+        }
+
+        /// <summary>
+        /// The typed value reaches Value when the box loses keyboard focus or on Enter, also when
+        /// the click goes to another window or a menu, which leaves the logical focus here.
+        /// </summary>
+        private void TextBox_Commit(object sender, RoutedEventArgs e)
+        {
+            if (!(e is KeyEventArgs key) || key.Key == Key.Enter)
+            {
+                ((TextBox)sender).GetBindingExpression(TextBox.TextProperty).UpdateSource();
+            }
         }
     }
 }

@@ -78,6 +78,18 @@ namespace Octopus.Tests
         }
 
         [Fact]
+        public void CommandEditorSlot_IsTheItemAtTheIndex()
+        {
+            var buttons = new ButtonActionData();
+
+            buttons.currentActionData_Index = 2;
+            Assert.Same(buttons.actionDataList[2], buttons.currentActionData_Item);
+
+            buttons.currentActionData_Index = -1;
+            Assert.Null(buttons.currentActionData_Item);
+        }
+
+        [Fact]
         public void AxisHelper_MapsScreenAxesToSceneAxes()
         {
             // Identity: the top view, screen right X, up Y, depth Z.
