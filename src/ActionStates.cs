@@ -61,15 +61,16 @@ namespace Octopus
         /// <summary>
         /// The button whose 45 degree sector around the origin holds a point dx right and dy down
         /// of it, in the order GlobalButtonData.RecalcPosition places them: 0 right, 2 below,
-        /// 4 left, 6 above. -1 within deadZone of the origin.
+        /// 4 left, 6 above. The sector is measured with the layout's squash (xMod, yMod) taken
+        /// out, as RecalcPosition divides by them. -1 within deadZone of the origin.
         /// </summary>
-        public static int GetHotZone(double dx, double dy, double deadZone)
+        public static int GetHotZone(double dx, double dy, double xMod, double yMod, double deadZone)
         {
             if (dx * dx + dy * dy <= deadZone * deadZone)
             {
                 return -1;
             }
-            int sector = (int)System.Math.Round(Common.radToDeg(System.Math.Atan2(dy, dx)) / 45);
+            int sector = (int)System.Math.Round(Common.radToDeg(System.Math.Atan2(dy * yMod, dx * xMod)) / 45);
             return (sector + 8) % 8;
         }
     }

@@ -159,6 +159,10 @@ namespace Octopus
 
             if (LicValid)
             {
+                // What was current on entry is current again on return, so a top-level call
+                // leaves no menu current for the next macro.
+                octopus EntryOctopus = CurrentOctopus;
+
                 //Check if we returning to the top level octopus
                 if (CurrentOctopus != null && CurrentOctopus.callerOctopus == null)
                 {
@@ -209,6 +213,7 @@ namespace Octopus
                         CurrentOctopus = PreviousOctopus;
                     }
                 }
+                CurrentOctopus = EntryOctopus;
             }
             else
             {

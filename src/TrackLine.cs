@@ -3,35 +3,35 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
-using Cursor = System.Windows.Forms.Cursor;
 
 namespace Octopus
 {
     internal class TrackLine
     {
         internal Line trackLine;
-        internal TrackLine(Canvas parent)
+        /// <summary>
+        /// The line runs from the menu's origin, in the canvas's units, and takes no mouse hits.
+        /// </summary>
+        internal TrackLine(Canvas parent, Point origin)
         {
             this.trackLine = new Line();
             this.trackLine.StrokeThickness = 10;
             this.trackLine.Stroke = Brushes.White;
+            this.trackLine.IsHitTestVisible = false;
             parent.Children.Add(trackLine);
 
-            double RelMouseX = Cursor.Position.X;
-            double RelMouseY = Cursor.Position.Y;
-            trackLine.X1 = RelMouseX;
-            trackLine.Y1 = RelMouseY;
-
-            trackLine.MouseMove += OctoTrackLine_MouseMove;
+            trackLine.X1 = origin.X;
+            trackLine.Y1 = origin.Y;
+            Track(origin);
         }
 
-        private void OctoTrackLine_MouseMove(object sender, MouseEventArgs e)
+        /// <summary>
+        /// Moves the line's end to the pointer; the menu calls it as the mouse moves.
+        /// </summary>
+        internal void Track(Point position)
         {
-            double RelMouseX = Cursor.Position.X;
-            double RelMouseY = Cursor.Position.Y;
-
-            ((Line)sender).X2 = RelMouseX;
-            ((Line)sender).Y2 = RelMouseY;
+            trackLine.X2 = position.X;
+            trackLine.Y2 = position.Y;
         }
     }
 }

@@ -92,6 +92,7 @@ namespace Octopus
             if (!string.IsNullOrEmpty(name))
             {
                 OctopusManagerWindow.LoadPreset(name, gbd, bcd, bdcList);
+                OctopusManagerWindow.SelectIcons(bdcList, Icon.GenIconList());
             }
 
             ButtonState = ButtonState.NONE;
@@ -123,7 +124,7 @@ namespace Octopus
             }
             if (gbd.TrackLine)
             {
-                trackLine = new TrackLine(canvas);
+                trackLine = new TrackLine(canvas, new Point(gbd.ButtonXOrigin, gbd.ButtonYOrigin));
             }
 
             SessionState = SessionState.OPEN;
@@ -191,6 +192,8 @@ namespace Octopus
             {
                 actionButton button = new actionButton(this);
                 button.DataContext = bdcList[i];
+                // The button's own enter and leave handlers read HotZones from it.
+                button.BtnDatGlobal = gbd;
                 actionButtons.SetValue(button, i);
                 canvas.Children.Add(button);
             }
@@ -235,10 +238,11 @@ namespace Octopus
 
         private void Window_MouseMove(object sender, MouseEventArgs e)
         {
+            Point position = e.GetPosition(canvas);
+            trackLine?.Track(position);
             if (gbd.HotZones && pressedButton == null)
             {
-                Point position = e.GetPosition(canvas);
-                int zone = ActionStates.GetHotZone(position.X - gbd.ButtonXOrigin, position.Y - gbd.ButtonYOrigin, 10);
+                int zone = ActionStates.GetHotZone(position.X - gbd.ButtonXOrigin, position.Y - gbd.ButtonYOrigin, gbd.ButtonXPosMod, gbd.ButtonYPosMod, 10);
                 actionButton button = zone < 0 ? null : (actionButton)actionButtons.GetValue(zone);
                 if (button != null && !((ButtonDataContext)button.DataContext).localButtonData.IsActive)
                 {
@@ -270,9 +274,8 @@ namespace Octopus
 
             // Screen Y grows downward, so Y is flipped to make upward drags positive.
             spinnerCommand.Track(cursor.X - pressPoint.X, pressPoint.Y - cursor.Y, EchoView.GetAdaptiveValue() / 100);
-            Point at = e.GetPosition(canvas);
-            Canvas.SetLeft(spinnerIndicator, at.X + 16);
-            Canvas.SetTop(spinnerIndicator, at.Y + 16);
+            Canvas.SetLeft(spinnerIndicator, position.X + 16);
+            Canvas.SetTop(spinnerIndicator, position.Y + 16);
             EvalSpinner();
         }
 
@@ -358,17 +361,18 @@ namespace Octopus
 
         /// <summary>
         /// Turns the press into a drag of the spinner slot of its mouse button, as Echo's
-        /// spinner drag does. False when that slot is not active.
+        /// spinner drag does. False when that slot is not active, and the press stays a click.
         /// </summary>
         private bool StartSpinner()
         {
-            ButtonState = ActionStates.GetSpinnerActionState();
+            ButtonState spinnerState = ActionStates.GetSpinnerActionState();
             LocalButtonData localButtonData = ((ButtonDataContext)pressedButton.DataContext).localButtonData;
-            int slot = ActionStates.GetActionSlot(ButtonState);
+            int slot = ActionStates.GetActionSlot(spinnerState);
             if (slot < 0 || !localButtonData.buttonActionData.actionDataList[slot].active)
             {
                 return false;
             }
+            ButtonState = spinnerState;
 
             ActionData action = localButtonData.buttonActionData.actionDataList[slot];
             AxisHelper axis = new AxisHelper();

@@ -107,14 +107,16 @@ namespace Octopus.Tests
         [Fact]
         public void HotZones_FollowTheButtonPlacement()
         {
-            Assert.Equal(0, ActionStates.GetHotZone(50, 0, 10));
-            Assert.Equal(1, ActionStates.GetHotZone(40, 40, 10));
-            Assert.Equal(2, ActionStates.GetHotZone(0, 50, 10));
-            Assert.Equal(4, ActionStates.GetHotZone(-50, 10, 10));
-            Assert.Equal(6, ActionStates.GetHotZone(0, -50, 10));
-            Assert.Equal(0, ActionStates.GetHotZone(50, -15, 10));
-            Assert.Equal(7, ActionStates.GetHotZone(50, -30, 10));
-            Assert.Equal(-1, ActionStates.GetHotZone(3, 4, 10));
+            Assert.Equal(0, ActionStates.GetHotZone(50, 0, 1, 1, 10));
+            Assert.Equal(1, ActionStates.GetHotZone(40, 40, 1, 1, 10));
+            Assert.Equal(2, ActionStates.GetHotZone(0, 50, 1, 1, 10));
+            Assert.Equal(4, ActionStates.GetHotZone(-50, 10, 1, 1, 10));
+            Assert.Equal(6, ActionStates.GetHotZone(0, -50, 1, 1, 10));
+            Assert.Equal(0, ActionStates.GetHotZone(50, -15, 1, 1, 10));
+            Assert.Equal(7, ActionStates.GetHotZone(50, -30, 1, 1, 10));
+            Assert.Equal(-1, ActionStates.GetHotZone(3, 4, 1, 1, 10));
+            // Button 1's centre in the default layout, whose X is divided by 0.75 and Y by 2.0.
+            Assert.Equal(1, ActionStates.GetHotZone(93.3, 35, 0.75, 2.0, 10));
         }
 
         [Fact]
