@@ -83,12 +83,13 @@ namespace Octopus
 
         /// <summary>
         /// The chosen name is what SaveOctopus writes and the pie menu shifts to. A friend that is
-        /// not in the list selects nothing and is kept.
+        /// not in the list selects nothing and is kept, and the name the box was bound to is not
+        /// written again, so opening the window changes no data.
         /// </summary>
         private void Friend_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             string friend = (string)((ComboBox)sender).SelectedItem;
-            if (friend == null)
+            if (friend == null || friend == (sender == TopFriend ? owner.gbd.OctopusFriendTop : owner.gbd.OctopusFriendBottom))
             {
                 return;
             }
