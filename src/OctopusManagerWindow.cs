@@ -1836,7 +1836,7 @@ namespace Octopus
         /// <summary>
         /// Loads the preset list, builds the preview, and wires each button, its pie switch and its
         /// grid row to one shared ButtonDataContext. The button and its switch share that context,
-        /// so they always show the same button's data.
+        /// so they always show the same button's data. Then it selects the first preset.
         /// </summary>
         public void InitOctopusManager()
         {
@@ -1882,6 +1882,10 @@ namespace Octopus
             // The grid rows are the same LocalButtonData objects the preview buttons use, so edits
             // in either place show up in the other.
             buttonDataGrid.DataContext = btnsData;
+
+            // The preview exists now, so the first preset can load into it; with no presets the
+            // box stays empty.
+            OctopusTemplate.SelectedIndex = 0;
         }
         #endregion
 

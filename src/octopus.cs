@@ -98,6 +98,7 @@ namespace Octopus
             ButtonState = ButtonState.NONE;
             ReleaseState = ButtonState.NONE;
             pressedButton = null;
+            hotButton?.FadeMouseLeave();
             hotButton = null;
 
             window.Left = SystemParameters.VirtualScreenLeft;
