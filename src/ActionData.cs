@@ -324,7 +324,7 @@ namespace Octopus
             set
             {
                 _LAST_H = value;
-                this.NotifyPropertyChanged("LAST_X");
+                this.NotifyPropertyChanged("LAST_H");
                 
             }
         }
@@ -335,7 +335,7 @@ namespace Octopus
             set
             {
                 _LAST_V = value;
-                this.NotifyPropertyChanged("LAST_Y");
+                this.NotifyPropertyChanged("LAST_V");
             }
         }
 
@@ -371,6 +371,7 @@ namespace Octopus
             target.YStepping = this.YStepping;
             target.XIntensity = this.XIntensity;
             target.YIntensity = this.YIntensity;
+            target.PreviewMode = this.PreviewMode;
             target.SceneRedraw = this.SceneRedraw;
             target.InstantClose = this.InstantClose;
             target.isXAdaptive = this.isXAdaptive;

@@ -58,8 +58,7 @@ namespace Octopus
 
             foreach(var _actionData in actionDataList)
             {
-                 // Handlers are attached only to these first items; items in a list given to the
-                 // setter, or added later, are not watched.
+                 // Items added to the list later are not watched.
                  _actionData.PropertyChanged += actionData_PropertyChanged;
             }
             
@@ -86,9 +85,10 @@ namespace Octopus
         public ObservableCollection<ActionData> actionDataList
         {
             get { return _actionDataList; }
-            // Replacing the list does not move the handlers to the new items.
+            // Replacing the list attaches the handler to the new items.
             set {
                 _actionDataList = value;
+                foreach (var _actionData in value) _actionData.PropertyChanged += actionData_PropertyChanged;
                 NotifyPropertyChanged("actionDataList");
             }
         }

@@ -19,9 +19,7 @@ namespace Octopus
             set
             {
                 _globalButtonData = value;
-                // The notified names are capitalised and differ from the property names, so
-                // bindings on the actual names won't refresh.
-                NotifyPropertyChanged("GlobalButtonData");
+                NotifyPropertyChanged("globalButtonData");
             }
         }
         private LocalButtonData _localButtonData;
@@ -34,7 +32,7 @@ namespace Octopus
             set
             {
                 _localButtonData = value;
-                NotifyPropertyChanged("LocalButtonData");
+                NotifyPropertyChanged("localButtonData");
             }
         }
         private ButtonColorData _buttonColorData;
@@ -47,7 +45,7 @@ namespace Octopus
             set
             {
                 _buttonColorData = value;
-                NotifyPropertyChanged("ButtonColorData");
+                NotifyPropertyChanged("buttonColorData");
             }
         }
 

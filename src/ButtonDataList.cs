@@ -134,7 +134,8 @@ namespace Octopus
                 double hue = (double)values.GetValue(1);
                 double saturation = (double)values.GetValue(2);
 
-                WriteableBitmap interImage = new WriteableBitmap(new BitmapImage(new Uri(icon)));
+                // Converted to Bgra32, so every icon has four bytes per pixel in B, G, R, A order.
+                WriteableBitmap interImage = new WriteableBitmap(new FormatConvertedBitmap(new BitmapImage(new Uri(icon)), System.Windows.Media.PixelFormats.Bgra32, null, 0));
                 int width = interImage.PixelWidth;
                 int height = interImage.PixelHeight;
 
@@ -163,8 +164,6 @@ namespace Octopus
 
                             ColorRGB colorRGB;
 
-                            // The back buffer is read as B, G, R order, so only formats with blue
-                            // first come out right.
                             colorRGB.R = pixel[2];
                             colorRGB.G = pixel[1];
                             colorRGB.B = pixel[0];

@@ -120,6 +120,7 @@ namespace Octopus
                 PngBitmapEncoder encoder = new PngBitmapEncoder();
                 encoder.Frames.Add(BitmapFrame.Create(wbm));
                 encoder.Save(stream);
+                stream.Position = 0;
 
                 image.BeginInit();
                 image.CacheOption = BitmapCacheOption.OnLoad;

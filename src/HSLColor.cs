@@ -104,7 +104,7 @@ namespace Octopus
             byte r = (byte)(temp_r * 255);
             byte g = (byte)(temp_g * 255);
             byte b = (byte)(temp_b * 255);
-            System.Windows.Media.Color rgb = new System.Windows.Media.Color() {R = r, G = g, B = b };
+            System.Windows.Media.Color rgb = new System.Windows.Media.Color() {A = 255, R = r, G = g, B = b };
             return rgb;
         }
 
@@ -183,7 +183,8 @@ namespace Octopus
         }
 
         /// <summary>
-        /// Hue is converted back to 0–1 and then to a sextant index from 0 to 5. Convert.ToByte
+        /// Hue is converted back to 0–1 and then to a sextant index from 0 to 6, where 6 (360
+        /// degrees) is red like 0. Convert.ToByte
         /// rounds to the nearest value and throws outside 0–255.
         /// </summary>
         internal static ColorRGB HSL2RGB(double h, double sl, double l)
@@ -211,6 +212,7 @@ namespace Octopus
                 switch (h_i)
                 {
                     case 0:
+                    case 6:
                         r = p2;
                         g = t2;
                         b = p1;

@@ -125,11 +125,11 @@ namespace Octopus
             double q = v * (1 - s * f);
             double t = v * (1 - s * (1 - f));
 
-            // Hue 360 gives i = 6, which no case matches, so the colour comes out black rather
-            // than red.
+            // Hue 360 gives i = 6, which is red like 0.
             switch (i)
             {
                 case 0:
+                case 6:
                     r = v; g = t; b = p;
                     break;
                 case 1:
@@ -202,6 +202,7 @@ namespace Octopus
                 switch (i)
                 {
                     case 0:
+                    case 6:
                         r = v; g = t; b = p;
                         break;
                     case 1:

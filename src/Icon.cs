@@ -2,6 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace Octopus
 {
@@ -18,8 +19,8 @@ namespace Octopus
         }
 
         /// <summary>
-        /// Every file in the icons folder becomes an entry. The ext list is never consulted, so
-        /// non-image files are listed too. Throws if the folder is missing.
+        /// Every image file in the icons folder, by the ext list, becomes an entry. Throws if the
+        /// folder is missing.
         /// </summary>
         public static ObservableCollection<Icon> GenIconList()
         {
@@ -32,7 +33,7 @@ namespace Octopus
             ext.Add("gif");
             ext.Add("ico");
             ext.Add("bmp");
-            string[] files = System.IO.Directory.GetFiles(path);
+            string[] files = System.IO.Directory.GetFiles(path).Where(file => ext.Contains(Path.GetExtension(file).TrimStart('.').ToLower())).ToArray();
             int fileNum = files.Length;
 
             string[] imagePaths = new string[fileNum];
@@ -52,9 +53,8 @@ namespace Octopus
 
             for (int i = 0; i < fileNum; i++)
             {
-                // IDs start at 0, so the first file shares ID 0 with "None" and each file's ID is
-                // its index minus one.
-                int f = i;
+                // Each file's ID is its position in iconList, after "None".
+                int f = i + 1;
                 string iPath = imagePaths.GetValue(i).ToString();
                 string iName = fileNames.GetValue(i).ToString();
 

@@ -16,9 +16,7 @@ namespace Octopus
 			using (var ms = new MemoryStream())
 			{
 				image.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
-				// GetBuffer returns the whole internal buffer, which can be longer than the
-				// written PNG, so trailing zero bytes may be encoded too.
-				byte[] imageBytes = ms.GetBuffer();
+				byte[] imageBytes = ms.ToArray();
 				this.bitmapString = Convert.ToBase64String(imageBytes, Base64FormattingOptions.InsertLineBreaks);
 			}
 		}

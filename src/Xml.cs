@@ -122,8 +122,8 @@ namespace Octopus
 
             if (attr != null)
             {
-                // If parsing fails, TryParse sets ret to false, not to the default.
-                bool.TryParse(attr.Value, out ret);
+                // If parsing fails, TryParse sets ret to false, so the default is put back.
+                if (!bool.TryParse(attr.Value, out ret)) ret = def;
             }
             return ret;
         }

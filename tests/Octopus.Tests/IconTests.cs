@@ -22,6 +22,16 @@ namespace Octopus.Tests
         }
 
         [Fact]
+        public void IconTint_HueRoundTripKeepsPureRed()
+        {
+            // Pure red comes back from RGB2HSL with hue 360, the end of the wheel.
+            HSLColor.RGB2HSL(new HSLColor.ColorRGB(Color.Red), out double h, out double s, out double l);
+            HSLColor.ColorRGB red = HSLColor.HSL2RGB(h, s, l);
+
+            Assert.Equal((255, 0, 0), ((int)red.R, (int)red.G, (int)red.B));
+        }
+
+        [Fact]
         public void ImageStream_DecodedIconCanBeSavedAfterDecode()
         {
             var source = new Bitmap(4, 3);

@@ -17,7 +17,7 @@ namespace Octopus.Tests
             Assert.Equal(3, Xml.GetIValue(e, "missing", 3));
             Assert.Equal(1.5, Xml.GetDValue(e, "d"));
             Assert.Equal(2.25f, Xml.GetFValue(e, "f"));
-            Assert.False(Xml.GetBValue(e, "b", true));
+            Assert.True(Xml.GetBValue(e, "b", true));
             Assert.True(Xml.GetBValue(e, "t"));
             Assert.True(Xml.GetBValue(e, "missing", true));
             Assert.Throws<OverflowException>(() => Xml.GetByteValue(e, "by"));
@@ -62,12 +62,14 @@ namespace Octopus.Tests
             ActionData source = buttons.actionDataList[1];
             source.command = "move $ [{0},0,0]";
             source.XMax = 50;
+            source.PreviewMode = true;
             source.active = true;
             ActionData target = buttons.actionDataList[2];
 
             source.CopyToTarget(target);
             Assert.Equal("move $ [{0},0,0]", target.command);
             Assert.Equal(50, target.XMax);
+            Assert.True(target.PreviewMode);
             Assert.Equal(ActionDataType.SINGLE, target.ActionType);
             Assert.Equal("Right Click", target.name);
 
