@@ -30,8 +30,7 @@ namespace Octopus
         }
 
         /// <summary>
-        /// Relative comparison: when either side is zero it asks for a difference below epsilon
-        /// times double.Epsilon, which in effect means exact equality.
+        /// True when a and b differ by less than epsilon, in the callers' degrees.
         /// </summary>
         private bool close_enough(double a, double b, double epsilon)
         {
@@ -43,17 +42,17 @@ namespace Octopus
                 return true;
             else if (a == 0 || b == 0 || diff < double.Epsilon) 
             {
-                return diff < (epsilon * double.Epsilon);
+                return diff < epsilon;
             }
             else
             {
-                return (diff / (absA + absB)) < epsilon;
+                return diff < epsilon;
             }
         }
 
         /// <summary>
         /// Returns degrees from 0 to 180; a dot product pushed just past plus or minus 1 by
-        /// rounding makes Acos return NaN.
+        /// rounding is clamped, so Acos doesn't return NaN.
         /// </summary>
         private double GetVectorsAngle(IDPoint3 v1, IDPoint3 v2) 
         {
@@ -63,7 +62,7 @@ namespace Octopus
             IDPoint3 normalV2 = global.Normalize(v2);
             double d = normalV1.X * normalV2.X + normalV1.Y * normalV2.Y + normalV1.Z * normalV2.Z;
 
-            return ((180/Math.PI) * Math.Acos(d));
+            return ((180/Math.PI) * Math.Acos(Math.Max(-1.0, Math.Min(1.0, d))));
         }
 
         private IRay GetViewDirectionRay()
@@ -193,8 +192,8 @@ namespace Octopus
                 vectorDir0_Ref1 =  (int)GetVectorsAngle(vectorDir0, vectorRef1);
 
                 // Uses the angle measured before Z was zeroed, so it still reflects whether up
-                // points toward +Z.
-                if (vectorDir0_Ref2 <= 45)
+                // points toward +Z or toward -Z.
+                if (vectorDir0_Ref2 <= 90)
                 {
                     // Sides Part
                     if (vectorDir1_Ref0 >= 45 && vectorDir1_Ref0 <= 135 && vectorDir0_Ref1 <= 45 && vectorDir1_Ref1 <= 90)
@@ -280,7 +279,7 @@ namespace Octopus
                         retList.Add(_Axis);
                     }
                 }
-                else if (vectorDir0_Ref2 >= 135)
+                else
                 {
                     // Sides Part
                     if (vectorDir1_Ref0 >= 45 && vectorDir1_Ref0 <= 135 && vectorDir0_Ref1 <= 45 && vectorDir1_Ref1 >= 90)

@@ -249,6 +249,7 @@ public partial class actionButton : ContentControl, INotifyPropertyChanged
         }
         set
         {
+            btnColorData = value;
             btnDatContext.buttonColorData = value;
             NotifyPropertyChanged("btnColorData");
         }
@@ -262,6 +263,7 @@ public partial class actionButton : ContentControl, INotifyPropertyChanged
         }
         set
         {
+            btnDatGlobal = value;
             btnDatContext.globalButtonData = value;
             NotifyPropertyChanged("btnDatGlobal");
         }
@@ -275,6 +277,7 @@ public partial class actionButton : ContentControl, INotifyPropertyChanged
         }
         set
         {
+            btnDatLocal = value;
             btnDatContext.localButtonData = value;
             NotifyPropertyChanged("btnDatLocal");
         }

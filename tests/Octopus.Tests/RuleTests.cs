@@ -107,6 +107,12 @@ namespace Octopus.Tests
             Max.Core.ViewTM = Camera(new Point3(-1, 0, 0), new Point3(0, -0.5f, 0.866f), new Point3(0, 0.866f, 0.5f));
             var back = new AxisHelper();
             Assert.Equal((1, 3, 2, -1, 1, -1), (back.Axis_H, back.Axis_V, back.Axis_D, back.Dir_H, back.Dir_V, back.Dir_D));
+
+            // Looking 46 degrees down along +X, the view just inside 135 degrees from +Z and up
+            // just past 45: right -Y, up Z, depth X.
+            Max.Core.ViewTM = Camera(new Point3(0, -1, 0), new Point3(0.7193f, 0, 0.6946f), new Point3(-0.6947f, 0, 0.7193f));
+            var down = new AxisHelper();
+            Assert.Equal((2, 3, 1, -1, 1, 1), (down.Axis_H, down.Axis_V, down.Axis_D, down.Dir_H, down.Dir_V, down.Dir_D));
         }
 
         /// <summary>The view transform of a camera with these world axes, at some distance.</summary>
