@@ -161,6 +161,7 @@ namespace Octopus
                     this.lastHeight = this.ActualHeight;
                     this.Height = 0x2A;
                     this.Width = 0xC8;
+                    this.UpdateLayout();
 
                     this.minimized = true;
                 }

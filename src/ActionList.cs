@@ -148,8 +148,7 @@ namespace Octopus
                     item.category = category;
                     item.isMacro = false;
 
-                    // A null category skips creating an entry, but the lookup below still uses it,
-                    // and a null key makes the Dictionary throw.
+                    // An action with a null category is in no category, only in the full list.
                     if (category != null && !categoryDictionary.ContainsKey(category))
                     {
                         CategoryItem row = new CategoryItem(category);
@@ -157,7 +156,7 @@ namespace Octopus
                         categoryList.Add(row);
                     }
                     // Items keep the host's order within a category; only categories are sorted.
-                    categoryDictionary[category].actionList.Add(item);
+                    if (category != null) categoryDictionary[category].actionList.Add(item);
                     Common.fullActionList.Add(item);   
                 }
                 else
@@ -190,7 +189,7 @@ namespace Octopus
                         categoryDictionary.Add(category, row);
                         categoryList.Add(row);
                     }
-                        categoryDictionary[category].actionList.Add(item);
+                    if (category != null) categoryDictionary[category].actionList.Add(item);
                     Common.fullActionList.Add(item);
                     
                 }

@@ -152,6 +152,7 @@ namespace Octopus
 
                     this.Height = 42;
                     this.Width = 200;
+                    UpdateLayout();
                     minimized = true;
                 }
             }
@@ -238,9 +239,9 @@ namespace Octopus
             // cancel any rounding drift.
             this.Width = 200;
             this.Height = 42;
+            UpdateLayout();
             isAnimating = false;
             minimized = true;
-            UpdateLayout();
         }
 
         private void ResizerMaximize_ProgressChanged(object sender, ProgressChangedEventArgs e)

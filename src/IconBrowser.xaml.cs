@@ -32,8 +32,8 @@ namespace Octopus
         }
 
         /// <summary>
-        /// Fills a 4 by 4 grid with the first 16 files of the icons folder in row-major order,
-        /// index row*4+column.
+        /// Fills a 4 by 4 grid with the first 16 icons of the icons folder in row-major order,
+        /// index row*4+column; fewer icons leave the rest of the grid empty.
         /// </summary>
         public IconBrowser()
         {
@@ -50,8 +50,7 @@ namespace Octopus
 
                 for (int column = 0; column < 4; column++)
                 {
-                    // Fewer than 16 files makes this index go out of range; the files are not
-                    // sorted or filtered here, so any file in the folder is loaded as a bitmap.
+                    if (row * 4 + column >= ImagePaths.Count) break;
                     BitmapImage logo = new BitmapImage(new Uri(ImagePaths[(row * 4 + column)]));
                     System.Windows.Controls.Image img = new System.Windows.Controls.Image();
                     img.Source = logo;
@@ -77,7 +76,7 @@ namespace Octopus
 
         public List<String> GetImages()
         {
-            return Directory.GetFiles(Dir.getOctopusIconsDir()).ToList();
+            return Icon.GenIconList().Skip(1).Select(icon => icon.Image).ToList();
         }
 
         #region PropertyChanged

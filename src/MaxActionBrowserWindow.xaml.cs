@@ -125,6 +125,7 @@ namespace Octopus
                     lastHeight = this.ActualHeight;
                     this.Height = 42;
                     this.Width = 200;
+                    this.UpdateLayout();
                     minimized = true;
                 }
             }
@@ -193,9 +194,9 @@ namespace Octopus
             // Snaps to the exact size so rounding in the steps never leaves an off size.
             this.Width = 200;
             this.Height = 42;
+            this.UpdateLayout();
             isAnimating = false;
             minimized = true;
-            this.UpdateLayout();
         }
 
         private void ResizerMaximize_ProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs e)

@@ -1042,6 +1042,7 @@ namespace Octopus
 
                     ImageStream iconILStream = new ImageStream();
                     iconILStream.encode(iconImageLeft);
+                    iconImageLeft.Dispose();
 
                     xIcon.Add(new XAttribute("leftIconName", iconNameLeft));
                     xIcon.Add(new XElement("leftIcon", iconILStream.bitmapString));
@@ -1053,6 +1054,7 @@ namespace Octopus
 
                     ImageStream iconIRStream = new ImageStream();
                     iconIRStream.encode(iconImageRight);
+                    iconImageRight.Dispose();
 
                     xIcon.Add(new XAttribute("rightIconName", iconNameRight));
                     xIcon.Add(new XElement("rightIcon", iconIRStream.bitmapString));
@@ -1445,10 +1447,10 @@ namespace Octopus
                             // ActionData elements, use the older slot order. Each element's
                             // position is sent through indexMapping before it is stored. With two
                             // elements, the first lands in slot 0 and the second in slot 3
-                            // (mapping 0→0, then 1→3).
+                            // (mapping 0→0, then 1→3); a third lands in slot 1.
                             if (gbd.Version < 200 || __ActionsXML.Count < 4)
                             {
-                                actionButtonIndex = indexMapping[actionButtonIndex];
+                                actionButtonIndex = indexMapping[__ActionsXML.IndexOf(item)];
                             }
 
                             // Elements past the end of actionDataList are skipped. A preset with
@@ -1981,6 +1983,7 @@ namespace Octopus
 
                     Height = 42;
                     Width = 200;
+                    UpdateLayout();
 
                     minimized = true;
                 }
@@ -2360,7 +2363,8 @@ namespace Octopus
         }
 
         /// <summary>
-        /// Right mouse up on the grid's Edit button opens the command editor.
+        /// Right mouse up on the grid's Edit button opens the command editor on slot 3, the right
+        /// spinner action.
         /// </summary>
         private void EditCommandRC_Click(object sender, MouseButtonEventArgs e)
         {
@@ -2394,13 +2398,13 @@ namespace Octopus
 
                 if (obj.GetType() == typeof(ButtonDataContext))
                 {
-                    ((ButtonDataContext)obj).localButtonData.buttonActionData.currentActionData_Index = 1;
+                    ((ButtonDataContext)obj).localButtonData.buttonActionData.currentActionData_Index = 3;
 
                     commandWin.DataContext = ((ButtonDataContext)obj).localButtonData;
                 }
                 else
                 {
-                    ((LocalButtonData)obj).buttonActionData.currentActionData_Index = 1;
+                    ((LocalButtonData)obj).buttonActionData.currentActionData_Index = 3;
 
                     commandWin.DataContext = (LocalButtonData)obj;
                 }

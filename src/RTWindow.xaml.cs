@@ -156,9 +156,9 @@ namespace Octopus
             // Snaps to the exact target so that rounding in the stepped sizes leaves no leftover.
             this.Width = 200;
             this.Height = 42;
+            this.UpdateLayout();
             isAnimating = false;
             minimized = true;
-            this.UpdateLayout();
         }
 
         private void ResizerMaximize_ProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs e)

@@ -308,11 +308,13 @@ namespace Octopus
                 if(Path.GetExtension(file) == ".xml")
                 {
                     // A legacy .xml file is renamed only when no .chronos file of the same name
-                    // exists. Otherwise the existing .chronos file is loaded and the .xml file
-                    // stays in place.
+                    // exists. Otherwise the .xml file stays in place and the existing .chronos
+                    // file is loaded from its own entry.
                     new_file = Path.GetDirectoryName(file) + "\\" + Path.GetFileNameWithoutExtension(file) + ".chronos";
                     if(!File.Exists(new_file))
                         File.Move(file, new_file);
+                    else
+                        continue;
                 }
 
                 // Files that are missing, not well-formed XML or not Chronos macros are skipped,
@@ -591,9 +593,10 @@ namespace Octopus
                     }
                     else
                     {
-                        // The old file is deleted only after the user confirms. SaveMacros then
-                        // writes a new file under the same name.
+                        // The old file and its list entry are removed only after the user
+                        // confirms. SaveMacros then writes a new file under the same name.
                         File.Delete(filesdir);
+                        MacroList.Remove(MacroList.FirstOrDefault(m => m.MacroName == createDialog.PresetName));
                     }
                 }
 
@@ -831,10 +834,9 @@ namespace Octopus
             // slightly off size.
             this.Width = 200;
             this.Height = 42;
+            this.UpdateLayout();
             this.isAnimating = false;
             this.minimized = true;
-
-            this.UpdateLayout();
         }
 
         private void ResizerMaximize_ProgressChanged(object sender, ProgressChangedEventArgs e)

@@ -12,9 +12,11 @@ namespace Octopus.Tests
             var tools = new ActionTable { Name = "Tools", ContextId = 7 };
             tools.Actions.Add(new Autodesk.Max.ActionItem { Id_ = 40, ButtonText = "Move", DescriptionText = "Select and Move", CategoryText = "Transform" });
             tools.Actions.Add(new Autodesk.Max.ActionItem { Id_ = 41, ButtonText = "Align", DescriptionText = "Align Selection", CategoryText = "Alignment" });
+            tools.Actions.Add(new Autodesk.Max.ActionItem { Id_ = 42, ButtonText = "Loose", DescriptionText = "No category" });
             var macros = new ActionTable { Name = "Macro Scripts", ContextId = 9 };
             macros.Actions.Add(new Autodesk.Max.ActionItem { DescriptionText = "Runs it", MacroScript = new MacroEntry { Name = "MyMacro", Category = "Scripts", ButtonText = "" } });
             macros.Actions.Add(new Autodesk.Max.ActionItem { DescriptionText = "Other", MacroScript = new MacroEntry { Name = "Labelled", Category = "Scripts", ButtonText = "Label" } });
+            macros.Actions.Add(new Autodesk.Max.ActionItem { DescriptionText = "Loose", MacroScript = new MacroEntry { Name = "Loose", ButtonText = "" } });
             Max.Core.Tables.Add(tools);
             Max.Core.Tables.Add(macros);
             Common.fullActionList.Clear();
@@ -35,7 +37,7 @@ namespace Octopus.Tests
             Assert.True(scripts[0].isMacro);
             Assert.Equal("MyMacro", scripts[0].buttonText);
             Assert.Equal("Label", scripts[1].buttonText);
-            Assert.Equal(4, Common.fullActionList.Count);
+            Assert.Equal(6, Common.fullActionList.Count);
         }
     }
 }
