@@ -34,8 +34,6 @@ namespace Octopus
         /// </summary>
         private bool close_enough(double a, double b, double epsilon)
         {
-            double absA = Math.Abs(a);
-            double absB = Math.Abs(b);
             double diff = Math.Abs(a - b);
         
             if (a == b) 
