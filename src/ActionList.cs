@@ -62,13 +62,12 @@ namespace Octopus
             
             IIActionManager am = GlobalInterface.Instance.COREInterface13.ActionManager;
 
-            int num = am.NumActionTables;
+            int tableCount = am.NumActionTables;
 
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < tableCount; i++)
             {
                 
                 IActionTable table = am.GetTable(i);
-                int num2 = table.Count;
                 string name = table.Name;
                 uint id = table.ContextId;
                 TableItem tableItem = new TableItem();
@@ -112,14 +111,14 @@ namespace Octopus
             categoryDictionary = new Dictionary<string,CategoryItem>();
             categoryList = new ObservableCollection<CategoryItem>();
 
-            IActionTable testTable = GlobalInterface.Instance.COREInterface13.ActionManager.GetTable(index);
+            IActionTable table = GlobalInterface.Instance.COREInterface13.ActionManager.GetTable(index);
            
             
-            int num2 = testTable.Count; // NumActions
+            int actionCount = table.Count;
            
-            for (int j = 0; j < num2; j++)
+            for (int j = 0; j < actionCount; j++)
             {
-                IActionItem actionByIndex = testTable.GetActionByIndex(j);
+                IActionItem actionByIndex = table.GetActionByIndex(j);
                 
                 IMacroEntry entry = actionByIndex.MacroScript;
                 string name = null;

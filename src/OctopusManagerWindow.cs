@@ -2275,14 +2275,14 @@ namespace Octopus
         {
             if (CMD != null)
             {
-                object obj = ((FrameworkElement)sender).DataContext;
-                if (obj.GetType() == typeof(ButtonDataContext))
+                object context = ((FrameworkElement)sender).DataContext;
+                if (context.GetType() == typeof(ButtonDataContext))
                 {
-                    CMD.DataContext = ((ButtonDataContext)obj).localButtonData;
+                    CMD.DataContext = ((ButtonDataContext)context).localButtonData;
                 }
                 else
                 {
-                    CMD.DataContext = (LocalButtonData)obj;
+                    CMD.DataContext = (LocalButtonData)context;
                 }
             }
             else
@@ -2296,14 +2296,14 @@ namespace Octopus
                 ConfigureWindowForMax(commandWin);
                 commandWin.WindowStartupLocation = WindowStartupLocation.CenterOwner;
 
-                object obj = ((FrameworkElement)sender).DataContext;
-                if(obj.GetType() == typeof(ButtonDataContext))
+                object context = ((FrameworkElement)sender).DataContext;
+                if(context.GetType() == typeof(ButtonDataContext))
                 {
-                    commandWin.DataContext = ((ButtonDataContext)obj).localButtonData;
+                    commandWin.DataContext = ((ButtonDataContext)context).localButtonData;
                 }
                 else
                 {
-                    commandWin.DataContext = (LocalButtonData)obj;
+                    commandWin.DataContext = (LocalButtonData)context;
                 }
 
                 commandWin.Owner = this;
@@ -2318,19 +2318,19 @@ namespace Octopus
         {
             if (CMD != null)
             {
-                object obj = ((FrameworkElement)sender).DataContext;
+                object context = ((FrameworkElement)sender).DataContext;
 
-                if (obj.GetType() == typeof(ButtonDataContext))
+                if (context.GetType() == typeof(ButtonDataContext))
                 {
-                    ((ButtonDataContext)obj).localButtonData.buttonActionData.currentActionData_Index = 0;
+                    ((ButtonDataContext)context).localButtonData.buttonActionData.currentActionData_Index = 0;
 
-                    CMD.DataContext = ((ButtonDataContext)obj).localButtonData;
+                    CMD.DataContext = ((ButtonDataContext)context).localButtonData;
                 }
                 else
                 {
-                    ((LocalButtonData)obj).buttonActionData.currentActionData_Index = 0;
+                    ((LocalButtonData)context).buttonActionData.currentActionData_Index = 0;
 
-                    CMD.DataContext = (LocalButtonData)obj;
+                    CMD.DataContext = (LocalButtonData)context;
                 }
             }
             else
@@ -2342,19 +2342,19 @@ namespace Octopus
                 ConfigureWindowForMax(commandWin);
                 commandWin.WindowStartupLocation = WindowStartupLocation.CenterOwner;
 
-                object obj = ((FrameworkElement)sender).DataContext;
+                object context = ((FrameworkElement)sender).DataContext;
 
-                if (obj.GetType() == typeof(ButtonDataContext))
+                if (context.GetType() == typeof(ButtonDataContext))
                 {
-                    ((ButtonDataContext)obj).localButtonData.buttonActionData.currentActionData_Index = 0;
+                    ((ButtonDataContext)context).localButtonData.buttonActionData.currentActionData_Index = 0;
 
-                    commandWin.DataContext = ((ButtonDataContext)obj).localButtonData;
+                    commandWin.DataContext = ((ButtonDataContext)context).localButtonData;
                 }
                 else
                 {
-                    ((LocalButtonData)obj).buttonActionData.currentActionData_Index = 0;
+                    ((LocalButtonData)context).buttonActionData.currentActionData_Index = 0;
 
-                    commandWin.DataContext = (LocalButtonData)obj;
+                    commandWin.DataContext = (LocalButtonData)context;
                 }
 
                 commandWin.Owner = this;
@@ -2370,19 +2370,19 @@ namespace Octopus
         {
             if (CMD != null)
             {
-                object obj = ((FrameworkElement)sender).DataContext;
+                object context = ((FrameworkElement)sender).DataContext;
 
-                if (obj.GetType() == typeof(ButtonDataContext))
+                if (context.GetType() == typeof(ButtonDataContext))
                 {
-                    ((ButtonDataContext)obj).localButtonData.buttonActionData.currentActionData_Index = 3;
+                    ((ButtonDataContext)context).localButtonData.buttonActionData.currentActionData_Index = 3;
 
-                    CMD.DataContext = ((ButtonDataContext)obj).localButtonData;
+                    CMD.DataContext = ((ButtonDataContext)context).localButtonData;
                 }
                 else
                 {
-                    ((LocalButtonData)obj).buttonActionData.currentActionData_Index = 3;
+                    ((LocalButtonData)context).buttonActionData.currentActionData_Index = 3;
 
-                    CMD.DataContext = (LocalButtonData)obj;
+                    CMD.DataContext = (LocalButtonData)context;
                 }
             }
             else
@@ -2394,19 +2394,19 @@ namespace Octopus
                 ConfigureWindowForMax(commandWin);
                 commandWin.WindowStartupLocation = WindowStartupLocation.CenterOwner;
 
-                object obj = ((FrameworkElement)sender).DataContext;
+                object context = ((FrameworkElement)sender).DataContext;
 
-                if (obj.GetType() == typeof(ButtonDataContext))
+                if (context.GetType() == typeof(ButtonDataContext))
                 {
-                    ((ButtonDataContext)obj).localButtonData.buttonActionData.currentActionData_Index = 3;
+                    ((ButtonDataContext)context).localButtonData.buttonActionData.currentActionData_Index = 3;
 
-                    commandWin.DataContext = ((ButtonDataContext)obj).localButtonData;
+                    commandWin.DataContext = ((ButtonDataContext)context).localButtonData;
                 }
                 else
                 {
-                    ((LocalButtonData)obj).buttonActionData.currentActionData_Index = 3;
+                    ((LocalButtonData)context).buttonActionData.currentActionData_Index = 3;
 
-                    commandWin.DataContext = (LocalButtonData)obj;
+                    commandWin.DataContext = (LocalButtonData)context;
                 }
 
                 commandWin.Owner = this;
@@ -2825,9 +2825,6 @@ namespace Octopus
                 ActionItem _action = (ActionItem)Common.dragData;
                 ButtonDataContext _dataContext = (ButtonDataContext)((actionButton)e.Source).DataContext;
 
-                var dataContextBT = _dataContext.localButtonData.ButtonText;
-                var dataContextC = _dataContext.localButtonData.Command;
-
                 if (_action.isMacro)
                 {
                     // Macros without their own button text take the action name instead.
@@ -3031,8 +3028,8 @@ namespace Octopus
 
             if (item != null)
             {
-                var iat = (ContextMenu)item.Parent;
-                _btn = iat.PlacementTarget as actionButton;
+                var menu = (ContextMenu)item.Parent;
+                _btn = menu.PlacementTarget as actionButton;
             }
 
             ((ButtonDataContext)_btn.DataContext).localButtonData.buttonActionData.currentActionData_Index = 0;
@@ -3050,8 +3047,8 @@ namespace Octopus
 
             if (item != null)
             {
-                var iat = (ContextMenu)item.Parent;
-                _btn = iat.PlacementTarget as actionButton;
+                var menu = (ContextMenu)item.Parent;
+                _btn = menu.PlacementTarget as actionButton;
             }
 
             ((ButtonDataContext)_btn.DataContext).localButtonData.buttonActionData.currentActionData_Index = 2;
@@ -3067,8 +3064,8 @@ namespace Octopus
 
             if (item != null)
             {
-                var iat = (ContextMenu)item.Parent;
-                _btn = iat.PlacementTarget as actionButton;
+                var menu = (ContextMenu)item.Parent;
+                _btn = menu.PlacementTarget as actionButton;
             }
 
             ((ButtonDataContext)_btn.DataContext).localButtonData.buttonActionData.currentActionData_Index = 1;
@@ -3084,8 +3081,8 @@ namespace Octopus
 
             if (item != null)
             {
-                var iat = (ContextMenu)item.Parent;
-                _btn = iat.PlacementTarget as actionButton;
+                var menu = (ContextMenu)item.Parent;
+                _btn = menu.PlacementTarget as actionButton;
             }
 
             ((ButtonDataContext)_btn.DataContext).localButtonData.buttonActionData.currentActionData_Index = 3;

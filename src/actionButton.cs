@@ -491,13 +491,13 @@ public partial class actionButton : ContentControl, INotifyPropertyChanged
         Storyboard storyboard = new Storyboard();
         Timeline.SetDesiredFrameRate(storyboard, Common.DesiredFrameRate);
         int fadeInLength = ((ButtonDataContext)DataContext).globalButtonData.FadeInLength;
-        // num is the start delay in milliseconds for both fade-in animations. Example: FlashActive
+        // delay holds back both fade-in animations, in milliseconds. Example: FlashActive
         // with FlashDelay 120 and FadeInLength 200 makes the blur clear between 120 ms and 320 ms.
-        int num = ((ButtonDataContext)DataContext).globalButtonData.FlashDelay;
+        int delay = ((ButtonDataContext)DataContext).globalButtonData.FlashDelay;
         // The delay applies only while FlashActive is set; otherwise the fade starts at once.
         if (!((ButtonDataContext)DataContext).globalButtonData.FlashActive)
         {
-            num = 0;
+            delay = 0;
         }
         ButtonColorData bcd = ((ButtonDataContext)DataContext).buttonColorData;
         GlobalButtonData gbd = ((ButtonDataContext)DataContext).globalButtonData;
@@ -537,7 +537,7 @@ public partial class actionButton : ContentControl, INotifyPropertyChanged
         // delay and fades in at once.
         if (OwnerOctopus != null && OwnerOctopus.callerOctopus != null)
         {
-            num = 0;
+            delay = 0;
         }
         // With FadeAnimations off the button snaps to unblurred and fully opaque, and the
         // storyboard started below is empty.
@@ -547,7 +547,7 @@ public partial class actionButton : ContentControl, INotifyPropertyChanged
             {
                 From = 7.5,
                 To = 0.0,
-                BeginTime = TimeSpan.FromMilliseconds(num),
+                BeginTime = TimeSpan.FromMilliseconds(delay),
                 Duration = TimeSpan.FromMilliseconds(fadeInLength),
                 FillBehavior = FillBehavior.HoldEnd
             };
@@ -555,7 +555,7 @@ public partial class actionButton : ContentControl, INotifyPropertyChanged
             {
                 From = 0.0,
                 To = 1.0,
-                BeginTime = TimeSpan.FromMilliseconds(num),
+                BeginTime = TimeSpan.FromMilliseconds(delay),
                 Duration = TimeSpan.FromMilliseconds(1.0),
                 FillBehavior = FillBehavior.HoldEnd
             };
