@@ -116,7 +116,6 @@ namespace Octopus
         public void GetRefPlane()
         {
             IGlobal global = GlobalInterface.Instance;
-            IInterface13 ip = global.COREInterface13;
             IDPoint3 vectorRef0 = global.DPoint3.Create(1.0, 0.0, 0.0);
             IDPoint3 vectorRef1 = global.DPoint3.Create(0.0, 1.0, 0.0);
             IDPoint3 vectorRef2 = global.DPoint3.Create(0.0, 0.0, 1.0);

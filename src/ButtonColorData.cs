@@ -237,11 +237,9 @@ namespace Octopus
         {
             get { return _Hue_BG_Bottom; }
             set { _Hue_BG_Bottom = value; 
-                           // The new Color is replaced on the next line, so only the HSLtoRGB
-                           // result is used. The alpha from that result is ignored, and only R, G
-                           // and B are taken.
-                           System.Windows.Media.Color HSLtoRGBConvert = new System.Windows.Media.Color();
-                                   HSLtoRGBConvert =HSLColor.HSLtoRGB(value, this._Saturation_BG_Bottom, this._Luminosity_BG_Bottom); 
+                           // The alpha of the HSLtoRGB result is ignored, and only R, G and B are
+                           // taken.
+                           System.Windows.Media.Color HSLtoRGBConvert = HSLColor.HSLtoRGB(value, this._Saturation_BG_Bottom, this._Luminosity_BG_Bottom); 
                         _ColorR_BG_Bottom = HSLtoRGBConvert.R;
                         _ColorG_BG_Bottom = HSLtoRGBConvert.G;
                         _ColorB_BG_Bottom = HSLtoRGBConvert.B;
@@ -257,8 +255,7 @@ namespace Octopus
         {
             get { return _Saturation_BG_Bottom; }
             set { _Saturation_BG_Bottom = value; 
-                           System.Windows.Media.Color HSLtoRGBConvert = new System.Windows.Media.Color();
-                         HSLtoRGBConvert = HSLColor.HSLtoRGB(this._Hue_BG_Bottom, value, this._Luminosity_BG_Bottom);
+                           System.Windows.Media.Color HSLtoRGBConvert = HSLColor.HSLtoRGB(this._Hue_BG_Bottom, value, this._Luminosity_BG_Bottom);
                         _ColorR_BG_Bottom = HSLtoRGBConvert.R;
                         _ColorG_BG_Bottom = HSLtoRGBConvert.G;
                         _ColorB_BG_Bottom = HSLtoRGBConvert.B;
@@ -273,8 +270,7 @@ namespace Octopus
         {
             get { return _Luminosity_BG_Bottom; }
             set { _Luminosity_BG_Bottom = value; 
-                           System.Windows.Media.Color HSLtoRGBConvert = new System.Windows.Media.Color();
-                                HSLtoRGBConvert =HSLColor.HSLtoRGB(this._Hue_BG_Bottom, this._Saturation_BG_Bottom, value);
+                           System.Windows.Media.Color HSLtoRGBConvert = HSLColor.HSLtoRGB(this._Hue_BG_Bottom, this._Saturation_BG_Bottom, value);
                         _ColorR_BG_Bottom = HSLtoRGBConvert.R;
                         _ColorG_BG_Bottom = HSLtoRGBConvert.G;
                         _ColorB_BG_Bottom = HSLtoRGBConvert.B;
@@ -334,8 +330,7 @@ namespace Octopus
         {
             get { return _Hue_BG_Top_Highlight; }
             set { _Hue_BG_Top_Highlight = value;
-                   System.Windows.Media.Color HSLtoRGBConvert = new System.Windows.Media.Color();
-                                  HSLtoRGBConvert = HSLColor.HSLtoRGB(value, this._Saturation_BG_Top_Highlight, this._Luminosity_BG_Top_Highlight);
+                   System.Windows.Media.Color HSLtoRGBConvert = HSLColor.HSLtoRGB(value, this._Saturation_BG_Top_Highlight, this._Luminosity_BG_Top_Highlight);
                         _ColorR_BG_Top_Highlight = HSLtoRGBConvert.R;
                         _ColorG_BG_Top_Highlight = HSLtoRGBConvert.G;
                         _ColorB_BG_Top_Highlight = HSLtoRGBConvert.B;
@@ -351,8 +346,7 @@ namespace Octopus
         {
             get { return _Saturation_BG_Top_Highlight; }
             set { _Saturation_BG_Top_Highlight = value;
-                   System.Windows.Media.Color HSLtoRGBConvert = new System.Windows.Media.Color();
-                                  HSLtoRGBConvert = HSLColor.HSLtoRGB(this._Hue_BG_Top_Highlight, value, this._Luminosity_BG_Top_Highlight);
+                   System.Windows.Media.Color HSLtoRGBConvert = HSLColor.HSLtoRGB(this._Hue_BG_Top_Highlight, value, this._Luminosity_BG_Top_Highlight);
                         _ColorR_BG_Top_Highlight = HSLtoRGBConvert.R;
                         _ColorG_BG_Top_Highlight = HSLtoRGBConvert.G;
                         _ColorB_BG_Top_Highlight = HSLtoRGBConvert.B;
@@ -367,8 +361,7 @@ namespace Octopus
         {
             get { return _Luminosity_BG_Top_Highlight; }
             set { _Luminosity_BG_Top_Highlight = value;
-                   System.Windows.Media.Color HSLtoRGBConvert = new System.Windows.Media.Color();
-                                  HSLtoRGBConvert = HSLColor.HSLtoRGB(this._Hue_BG_Top_Highlight, this._Saturation_BG_Top_Highlight, value);
+                   System.Windows.Media.Color HSLtoRGBConvert = HSLColor.HSLtoRGB(this._Hue_BG_Top_Highlight, this._Saturation_BG_Top_Highlight, value);
                         _ColorR_BG_Top_Highlight = HSLtoRGBConvert.R;
                         _ColorG_BG_Top_Highlight = HSLtoRGBConvert.G;
                         _ColorB_BG_Top_Highlight = HSLtoRGBConvert.B;
@@ -427,8 +420,7 @@ namespace Octopus
         {
             get { return _Hue_BG_Bottom_Highlight; }
             set { _Hue_BG_Bottom_Highlight = value;
-                     System.Windows.Media.Color HSLtoRGBConvert = new System.Windows.Media.Color();
-                             HSLtoRGBConvert = HSLColor.HSLtoRGB(value, this._Saturation_BG_Bottom_Highlight, this._Luminosity_BG_Bottom_Highlight);
+                     System.Windows.Media.Color HSLtoRGBConvert = HSLColor.HSLtoRGB(value, this._Saturation_BG_Bottom_Highlight, this._Luminosity_BG_Bottom_Highlight);
                         _ColorR_BG_Bottom_Highlight = HSLtoRGBConvert.R;
                         _ColorG_BG_Bottom_Highlight = HSLtoRGBConvert.G;
                         _ColorB_BG_Bottom_Highlight = HSLtoRGBConvert.B;
@@ -444,8 +436,7 @@ namespace Octopus
         {
             get { return _Saturation_BG_Bottom_Highlight; }
             set { _Saturation_BG_Bottom_Highlight = value;
-                         System.Windows.Media.Color HSLtoRGBConvert = new System.Windows.Media.Color();
-                                 HSLtoRGBConvert = HSLColor.HSLtoRGB(this._Hue_BG_Bottom_Highlight, value, this._Luminosity_BG_Bottom_Highlight);
+                         System.Windows.Media.Color HSLtoRGBConvert = HSLColor.HSLtoRGB(this._Hue_BG_Bottom_Highlight, value, this._Luminosity_BG_Bottom_Highlight);
                         _ColorR_BG_Bottom_Highlight = HSLtoRGBConvert.R;
                         _ColorG_BG_Bottom_Highlight = HSLtoRGBConvert.G;
                         _ColorB_BG_Bottom_Highlight = HSLtoRGBConvert.B;
@@ -460,8 +451,7 @@ namespace Octopus
         {
             get { return _Luminosity_BG_Bottom_Highlight; }
             set { _Luminosity_BG_Bottom_Highlight = value;
-                     System.Windows.Media.Color HSLtoRGBConvert = new System.Windows.Media.Color();
-                             HSLtoRGBConvert = HSLColor.HSLtoRGB(this._Hue_BG_Bottom_Highlight, this._Saturation_BG_Bottom_Highlight, value);
+                     System.Windows.Media.Color HSLtoRGBConvert = HSLColor.HSLtoRGB(this._Hue_BG_Bottom_Highlight, this._Saturation_BG_Bottom_Highlight, value);
                         _ColorR_BG_Bottom_Highlight = HSLtoRGBConvert.R;
                         _ColorG_BG_Bottom_Highlight = HSLtoRGBConvert.G;
                         _ColorB_BG_Bottom_Highlight = HSLtoRGBConvert.B;
@@ -559,8 +549,7 @@ namespace Octopus
         {
             get { return _Hue_Border_Top; }
             set { _Hue_Border_Top = value;
-                   System.Windows.Media.Color HSLtoRGBConvert = new System.Windows.Media.Color();
-                            HSLtoRGBConvert = HSLColor.HSLtoRGB(value, this._Saturation_Border_Top, this._Luminosity_Border_Top);
+                   System.Windows.Media.Color HSLtoRGBConvert = HSLColor.HSLtoRGB(value, this._Saturation_Border_Top, this._Luminosity_Border_Top);
                         _ColorR_Border_Top = HSLtoRGBConvert.R;
                         _ColorG_Border_Top = HSLtoRGBConvert.G;
                         _ColorB_Border_Top = HSLtoRGBConvert.B;
@@ -576,8 +565,7 @@ namespace Octopus
         {
             get { return _Saturation_Border_Top; }
             set { _Saturation_Border_Top = value;
-                   System.Windows.Media.Color HSLtoRGBConvert = new System.Windows.Media.Color();
-                            HSLtoRGBConvert = HSLColor.HSLtoRGB(this._Hue_Border_Top, value, this._Luminosity_Border_Top);
+                   System.Windows.Media.Color HSLtoRGBConvert = HSLColor.HSLtoRGB(this._Hue_Border_Top, value, this._Luminosity_Border_Top);
                         _ColorR_Border_Top = HSLtoRGBConvert.R;
                         _ColorG_Border_Top = HSLtoRGBConvert.G;
                         _ColorB_Border_Top = HSLtoRGBConvert.B;
@@ -592,8 +580,7 @@ namespace Octopus
         {
             get { return _Luminosity_Border_Top; }
             set { _Luminosity_Border_Top = value;
-                   System.Windows.Media.Color HSLtoRGBConvert = new System.Windows.Media.Color();
-                            HSLtoRGBConvert = HSLColor.HSLtoRGB(this._Hue_Border_Top, this._Saturation_Border_Top, value);
+                   System.Windows.Media.Color HSLtoRGBConvert = HSLColor.HSLtoRGB(this._Hue_Border_Top, this._Saturation_Border_Top, value);
                         _ColorR_Border_Top = HSLtoRGBConvert.R;
                         _ColorG_Border_Top = HSLtoRGBConvert.G;
                         _ColorB_Border_Top = HSLtoRGBConvert.B;
@@ -652,8 +639,7 @@ namespace Octopus
         {
             get { return _Hue_Border_Bottom; }
             set { _Hue_Border_Bottom = value;
-                     System.Windows.Media.Color HSLtoRGBConvert = new System.Windows.Media.Color();
-                             HSLtoRGBConvert = HSLColor.HSLtoRGB(value, this._Saturation_Border_Bottom, this._Luminosity_Border_Bottom);
+                     System.Windows.Media.Color HSLtoRGBConvert = HSLColor.HSLtoRGB(value, this._Saturation_Border_Bottom, this._Luminosity_Border_Bottom);
                         _ColorR_Border_Bottom = HSLtoRGBConvert.R;
                         _ColorG_Border_Bottom = HSLtoRGBConvert.G;
                         _ColorB_Border_Bottom = HSLtoRGBConvert.B;
@@ -669,8 +655,7 @@ namespace Octopus
         {
             get { return _Saturation_Border_Bottom; }
             set { _Saturation_Border_Bottom = value;
-                     System.Windows.Media.Color HSLtoRGBConvert = new System.Windows.Media.Color();
-                             HSLtoRGBConvert = HSLColor.HSLtoRGB(this._Hue_Border_Bottom, value, this._Luminosity_Border_Bottom);
+                     System.Windows.Media.Color HSLtoRGBConvert = HSLColor.HSLtoRGB(this._Hue_Border_Bottom, value, this._Luminosity_Border_Bottom);
                         _ColorR_Border_Bottom = HSLtoRGBConvert.R;
                         _ColorG_Border_Bottom = HSLtoRGBConvert.G;
                         _ColorB_Border_Bottom = HSLtoRGBConvert.B;
@@ -685,8 +670,7 @@ namespace Octopus
         {
             get { return _Luminosity_Border_Bottom; }
             set { _Luminosity_Border_Bottom = value;
-                     System.Windows.Media.Color HSLtoRGBConvert = new System.Windows.Media.Color();
-                             HSLtoRGBConvert = HSLColor.HSLtoRGB(this._Hue_Border_Bottom, this._Saturation_Border_Bottom, value);
+                     System.Windows.Media.Color HSLtoRGBConvert = HSLColor.HSLtoRGB(this._Hue_Border_Bottom, this._Saturation_Border_Bottom, value);
                         _ColorR_Border_Bottom = HSLtoRGBConvert.R;
                         _ColorG_Border_Bottom = HSLtoRGBConvert.G;
                         _ColorB_Border_Bottom = HSLtoRGBConvert.B;
@@ -746,8 +730,7 @@ namespace Octopus
         {
             get { return _Hue_Border_Top_Highlight; }
             set { _Hue_Border_Top_Highlight = value;
-                     System.Windows.Media.Color HSLtoRGBConvert = new System.Windows.Media.Color();
-                                   HSLtoRGBConvert =HSLColor.HSLtoRGB(value, this._Saturation_Border_Top_Highlight, this._Luminosity_Border_Top_Highlight); 
+                     System.Windows.Media.Color HSLtoRGBConvert = HSLColor.HSLtoRGB(value, this._Saturation_Border_Top_Highlight, this._Luminosity_Border_Top_Highlight); 
                         _ColorR_Border_Top_Highlight = HSLtoRGBConvert.R;
                         _ColorG_Border_Top_Highlight = HSLtoRGBConvert.G;
                         _ColorB_Border_Top_Highlight = HSLtoRGBConvert.B;
@@ -763,8 +746,7 @@ namespace Octopus
         {
             get { return _Saturation_Border_Top_Highlight; }
             set { _Saturation_Border_Top_Highlight = value;
-                     System.Windows.Media.Color HSLtoRGBConvert = new System.Windows.Media.Color();
-                                   HSLtoRGBConvert =HSLColor.HSLtoRGB(this._Hue_Border_Top_Highlight, value, this._Luminosity_Border_Top_Highlight);
+                     System.Windows.Media.Color HSLtoRGBConvert = HSLColor.HSLtoRGB(this._Hue_Border_Top_Highlight, value, this._Luminosity_Border_Top_Highlight);
                         _ColorR_Border_Top_Highlight = HSLtoRGBConvert.R;
                         _ColorG_Border_Top_Highlight = HSLtoRGBConvert.G;
                         _ColorB_Border_Top_Highlight = HSLtoRGBConvert.B;
@@ -779,8 +761,7 @@ namespace Octopus
         {
             get { return _Luminosity_Border_Top_Highlight; }
             set { _Luminosity_Border_Top_Highlight = value;
-                     System.Windows.Media.Color HSLtoRGBConvert = new System.Windows.Media.Color();
-                                   HSLtoRGBConvert =HSLColor.HSLtoRGB(this._Hue_Border_Top_Highlight, this._Saturation_Border_Top_Highlight, value);
+                     System.Windows.Media.Color HSLtoRGBConvert = HSLColor.HSLtoRGB(this._Hue_Border_Top_Highlight, this._Saturation_Border_Top_Highlight, value);
                         _ColorR_Border_Top_Highlight = HSLtoRGBConvert.R;
                         _ColorG_Border_Top_Highlight = HSLtoRGBConvert.G;
                         _ColorB_Border_Top_Highlight = HSLtoRGBConvert.B;
@@ -839,8 +820,7 @@ namespace Octopus
         {
             get { return _Hue_Border_Bottom_Highlight; }
             set { _Hue_Border_Bottom_Highlight = value;
-                         System.Windows.Media.Color HSLtoRGBConvert = new System.Windows.Media.Color();
-                                 HSLtoRGBConvert = HSLColor.HSLtoRGB(value, this._Saturation_Border_Bottom_Highlight, this._Luminosity_Border_Bottom_Highlight);
+                         System.Windows.Media.Color HSLtoRGBConvert = HSLColor.HSLtoRGB(value, this._Saturation_Border_Bottom_Highlight, this._Luminosity_Border_Bottom_Highlight);
                         _ColorR_Border_Bottom_Highlight = HSLtoRGBConvert.R;
                         _ColorG_Border_Bottom_Highlight = HSLtoRGBConvert.G;
                         _ColorB_Border_Bottom_Highlight = HSLtoRGBConvert.B;
@@ -856,8 +836,7 @@ namespace Octopus
         {
             get { return _Saturation_Border_Bottom_Highlight; }
             set { _Saturation_Border_Bottom_Highlight = value;
-                        System.Windows.Media.Color HSLtoRGBConvert = new System.Windows.Media.Color();
-                                HSLtoRGBConvert = HSLColor.HSLtoRGB(this._Hue_Border_Bottom_Highlight, value, this._Luminosity_Border_Bottom_Highlight);
+                        System.Windows.Media.Color HSLtoRGBConvert = HSLColor.HSLtoRGB(this._Hue_Border_Bottom_Highlight, value, this._Luminosity_Border_Bottom_Highlight);
                         _ColorR_Border_Bottom_Highlight = HSLtoRGBConvert.R;
                         _ColorG_Border_Bottom_Highlight = HSLtoRGBConvert.G;
                         _ColorB_Border_Bottom_Highlight = HSLtoRGBConvert.B;
@@ -872,8 +851,7 @@ namespace Octopus
         {
             get { return _Luminosity_Border_Bottom_Highlight; }
             set { _Luminosity_Border_Bottom_Highlight = value;
-                        System.Windows.Media.Color HSLtoRGBConvert = new System.Windows.Media.Color();
-                                HSLtoRGBConvert = HSLColor.HSLtoRGB(this._Hue_Border_Bottom_Highlight, this._Saturation_Border_Bottom_Highlight, value);
+                        System.Windows.Media.Color HSLtoRGBConvert = HSLColor.HSLtoRGB(this._Hue_Border_Bottom_Highlight, this._Saturation_Border_Bottom_Highlight, value);
                         _ColorR_Border_Bottom_Highlight = HSLtoRGBConvert.R;
                         _ColorG_Border_Bottom_Highlight = HSLtoRGBConvert.G;
                         _ColorB_Border_Bottom_Highlight = HSLtoRGBConvert.B;

@@ -14,7 +14,6 @@ namespace Octopus
         public static void printf(object str)
         {
             IGlobal global = GlobalInterface.Instance;
-            var coreInterface = global.COREInterface13;
             global.TheListener.EditStream.Printf(str.ToString() + "\n");
         }
     }
@@ -64,7 +63,6 @@ namespace Octopus
         public static void printf(object str)
         {
             IGlobal global = GlobalInterface.Instance;
-            var coreInterface = global.COREInterface13;
             global.TheListener.EditStream.Printf(str.ToString() + "\n");
         }
         /// <summary>

@@ -151,7 +151,7 @@ namespace Octopus
 
             // Adding 0.5 before the byte cast rounds to the nearest value instead of truncating,
             // e.g. 0.5*255 = 127.5 becomes 128.
-            byte[] colorRGB = { (byte)255, (byte)(r * 255 + 0.5), (byte)(g * 255 + 0.5), (byte)(b * 255 + 0.5) };
+            byte[] colorRGB = { 255, (byte)(r * 255 + 0.5), (byte)(g * 255 + 0.5), (byte)(b * 255 + 0.5) };
 
             System.Windows.Media.Color startColor = System.Windows.Media.Color.FromArgb(colorRGB[0], colorRGB[1], colorRGB[2], colorRGB[3]);
             return startColor;
@@ -223,7 +223,7 @@ namespace Octopus
                 }
             }
 
-            byte[] colorRGB = { (byte)255, (byte)(r * 255 + 0.5), (byte)(g * 255 + 0.5), (byte)(b * 255 + 0.5) };
+            byte[] colorRGB = { 255, (byte)(r * 255 + 0.5), (byte)(g * 255 + 0.5), (byte)(b * 255 + 0.5) };
 
             System.Windows.Media.Color startColor = System.Windows.Media.Color.FromArgb(colorRGB[0], colorRGB[1], colorRGB[2], colorRGB[3]);
             return startColor;

@@ -50,7 +50,7 @@ namespace Octopus
 
         public object SearchBarLabelText
         {
-            get { return (object)GetValue(SearchBarLabelTextProperty); }
+            get { return GetValue(SearchBarLabelTextProperty); }
             set { SetValue(SearchBarLabelTextProperty, value); }
         }
         public Brush SearchBarLabelColor
@@ -60,7 +60,7 @@ namespace Octopus
         }
         public object TableContent
         {
-            get { return (object)GetValue(TableContentProperty); }
+            get { return GetValue(TableContentProperty); }
             set { SetValue(TableContentProperty, value); }
         }
 

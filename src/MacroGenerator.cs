@@ -14,16 +14,13 @@ namespace Octopus
 		/// </summary>
 		internal static void GenMCR(string octopusName, out string MCRPath, out string MCRAction)
 		{
-			string octoName = octopusName;
-			string macroAction = null;
-
-			macroAction = string.Format("macroScript {0} Category:\"Octopus\" tooltip:\"Octopus - {0}\" (\n", octoName);
+			string macroAction = string.Format("macroScript {0} Category:\"Octopus\" tooltip:\"Octopus - {0}\" (\n", octopusName);
 			macroAction += string.Format("\t\n");
-			macroAction += string.Format("\tOctopusInterface.StartOctopus \"{0}\"\n", octoName);
+			macroAction += string.Format("\tOctopusInterface.StartOctopus \"{0}\"\n", octopusName);
 			macroAction += string.Format(")\n");
 			
 			string MCRDir = Dir.getUserMacros();
-			string MCRFile = MCRDir + @"\" + "Octopus-" + octoName + ".mcr";
+			string MCRFile = MCRDir + @"\" + "Octopus-" + octopusName + ".mcr";
 
 			// CreateDirectory does nothing if the folder already exists.
 			System.IO.Directory.CreateDirectory(MCRDir);

@@ -188,7 +188,6 @@ namespace Octopus
                 }
             }
 
-            Point canvasPoint = new Point(screenCanvas_X, screenCanvas_Y);
             System.Windows.Rect maxscreen = AppSDK.GetMainWindowCurrentScreenPosition();
             return maxscreen.TopLeft;
         }
